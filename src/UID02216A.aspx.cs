@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 
 using Ixlelin.Framework;
 
-using Ixlelin.Framework.CSV;
 using Ixlelin.Framework.Util;
 using Ixlelin.Framework.UI;
 using Ixlelin.Framework.Security;
