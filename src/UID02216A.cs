@@ -63,7 +63,7 @@ namespace Ixlelin.UserPanel
 					_XEventArgs.Data["LOOKUP_DATA"] = _UID02216AV.ZZLookup;
 					_XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "ACCESS_RT_CODE";
 					_UID02216AV.ZZPanels["UID02216A", "lookup"] = _UID02216AV.ZZLookup;
-					_UID02216AV.ZZPanels["UID02216A", "column"] = _UID02216AV.ZZLookup;
+					_UID02216AV.ZZPanels["UID02216A", "column"] = "ACCESS_RT_CODE";
 				}
 			}
 			else if (cDefined_Code == "PICKUP")
