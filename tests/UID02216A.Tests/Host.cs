@@ -126,7 +126,7 @@ namespace UID02216A.Tests
 
 		public static string Messages(string cHtml)
 		{
-			return Regex.Match(cHtml, "<ul class=\"messages\">(.*?)</ul>").Groups[1].Value;
+			return Regex.Match(cHtml, "<ul class=\"messages\">(.*?)</ul>", RegexOptions.Singleline).Groups[1].Value;
 		}
 	}
 
