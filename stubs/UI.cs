@@ -309,6 +309,7 @@ namespace Ixlelin.Framework.UI
 				objRows.Open();
 				this._Wxf.XDeclareStart();
 				objQLite.AttributeMappings.ForEach(this._Wxf.XDeclare);
+				List<bool> objIsKey = objQLite.AttributeMappings.ConvertAll(x => this.Trans.KeyColumns(x.TableName).Contains(x.ColumnName));
 				for (; !objRows.EOF; objRows.MoveNext())
 				{
 					List<string> objKey = new List<string>();
@@ -317,7 +318,7 @@ namespace Ixlelin.Framework.UI
 					{
 						AttributeMapping objMapping = objQLite.AttributeMappings[i];
 						this._Wxf[objMapping.Name] = objRows[i];
-						if (this.Trans.KeyColumns(objMapping.TableName).Contains(objMapping.ColumnName))
+						if (objIsKey[i])
 							objKey.Add(ZZGeneral.Base64Encoder(objMapping.ColumnName + "=" + objRows[i]));
 					}
 					this._Wxf.PK_DATA = string.Join("|", objKey);
@@ -331,13 +332,10 @@ namespace Ixlelin.Framework.UI
 			}
 		}
 
-		internal void Render(HtmlTextWriter objWriter)
+		internal void Render(HtmlTextWriter objWriter, ZZCaptions objCaptions)
 		{
 			if (!this.IsRender)
 				return;
-			ZZCaptions objCaptions = new ZZCaptions();
-			objCaptions.DbName = this.DbName;
-			objCaptions.LoadCaption();
 			List<VContexts> objRows = this._Wxf.Rows;
 			int iCurrent = objRows.FindIndex(x => x["PK_DATA"] == this.Pointer_Value);
 			int iPages = Math.Max(1, (objRows.Count + this.PageSize - 1) / this.PageSize);
@@ -455,7 +453,7 @@ namespace Ixlelin.Framework.UI
 			foreach (XForm objForm in this._Forms)
 				objForm.Render(objWriter, this.VIEW_STATUS_CODE);
 			foreach (WebCellsPanel objPanel in this._WxfPanels)
-				objPanel.Render(objWriter);
+				objPanel.Render(objWriter, objCaptions);
 			objWriter.Write("</form></body></html>");
 		}
 	}
