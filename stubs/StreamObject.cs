@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using Ixlelin.Framework;
 using Mono.Data.Sqlite;
@@ -106,7 +107,7 @@ namespace Dot.StreamObject
 			foreach (VContexts objRow in this.Select(objRetrieve.SQL(objValues), objValues.ToArray()))
 			{
 				T objEntity = (T)Activator.CreateInstance(objRetrieve.EntityType);
-				this.Fill(objEntity, objRow);
+				this.Fill(objEntity, objRow, objRetrieve.Mappings);
 				objEntitys.Add(objEntity);
 			}
 			return objEntitys;
@@ -130,7 +131,7 @@ namespace Dot.StreamObject
 			List<object> objValues = new List<object>();
 			CriteriaRetrieve objRetrieve = this.KeyCriteria(objEntity);
 			foreach (VContexts objRow in this.Select(objRetrieve.SQL(objValues), objValues.ToArray()))
-				this.Fill(objEntity, objRow);
+				this.Fill(objEntity, objRow, objRetrieve.Mappings);
 		}
 
 		/// <summary>
@@ -150,7 +151,7 @@ namespace Dot.StreamObject
 			string cSQL;
 			if (!objEntity.Verified)
 				cSQL = "INSERT INTO " + objMappings[0].TableName + " (" + string.Join(", ", objMappings.ConvertAll(x => x.ColumnName))
-					+ ") VALUES (" + string.Join(", ", objColumns.ConvertAll(x => x.Substring(x.IndexOf('@')))) + ")";
+					+ ") VALUES (" + string.Join(", ", Enumerable.Range(0, objValues.Count).Select(i => "@p" + i)) + ")";
 			else
 				cSQL = "UPDATE " + objMappings[0].TableName + " SET " + string.Join(", ", objColumns) + this.KeyCriteria(objEntity).Where(objValues);
 			this.Reader(cSQL, objValues).Close();
@@ -175,9 +176,9 @@ namespace Dot.StreamObject
 			return objRetrieve;
 		}
 
-		private void Fill(EntityObject objEntity, VContexts objRow)
+		private void Fill(EntityObject objEntity, VContexts objRow, List<AttributeMapping> objMappings)
 		{
-			foreach (AttributeMapping objMapping in AttributeMapping.Of(objEntity.GetType()))
+			foreach (AttributeMapping objMapping in objMappings)
 			{
 				Type objType = objMapping.Property.PropertyType;
 				if (objRow[objMapping.ColumnName] != "" || objType == typeof(string))
