@@ -1,13 +1,14 @@
 #!/bin/sh
-# Makes the SQLite database from the SQL files and serves src/ with fastcgi-mono-server4 behind
-# nginx on 127.0.0.1:PORT (default 8080). Build first (dotnet build src). Stop: kill $(cat run/*.pid)
+# Makes the SQLite database from the SQL files when it is not there yet, and serves src/ with
+# fastcgi-mono-server4 behind nginx on 127.0.0.1:PORT (default 8080). Build first (dotnet build
+# src). Stop: kill $(cat run/*.pid)
 set -e
 cd "$(dirname "$0")"
 PORT=${1:-8080}
 ROOT=$(pwd)
 mkdir -p src/App_Data run/tmp
 [ -f run/nginx.pid ] && kill $(cat run/*.pid) 2>/dev/null || true
-cat stubs/Framework.sql src/UID02216A.sql | sqlite3 src/App_Data/UID02216A.db
+[ -f src/App_Data/UID02216A.db ] || cat stubs/Framework.sql src/UID02216A.sql | sqlite3 src/App_Data/UID02216A.db
 cat > run/nginx.conf <<CONF
 daemon off;
 pid $ROOT/run/nginx.pid;

@@ -27,6 +27,14 @@ namespace UID02216A.Tests
 
 		public Host()
 		{
+			Start();
+		}
+
+		/// <summary>
+		/// Starts the page with start.sh, stopping the one before, and waits until it answers.
+		/// </summary>
+		public static void Start()
+		{
 			Process.Start("sh", Root + "/start.sh 8290").WaitForExit();
 			for (int i = 0; i < 120; i++)
 			{
