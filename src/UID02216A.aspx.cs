@@ -520,8 +520,7 @@ namespace Ixlelin.UserPanel
 			funsButtons.Process();
 			if (funsButtons.BTNS != null)
 			{
-
-
+				objWebBTNS.AddRange(funsButtons.BTNS);
 			}
 
 
@@ -537,7 +536,7 @@ namespace Ixlelin.UserPanel
 
 			if (printButtons.BTNS != null)
 			{
-
+				objWebBTNS.AddRange(printButtons.BTNS);
 			}
 
 			oWindow.AddToolBar(objWebBTNS);

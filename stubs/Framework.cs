@@ -464,7 +464,8 @@ namespace Ixlelin.Framework.Catelog
 
 	/// <summary>
 	/// Buttons (table ZZBTNS) of the ';'-separated button sets, of one class when BTN_CLASS_CODE
-	/// is set, shown for every data status or for the one they name.
+	/// is set, shown for every data status or for the one they name; when VIEW_STAGEU_CODE is set,
+	/// likewise for every view stage or for the one they name.
 	/// </summary>
 	public class ZZBTNS : BLogic
 	{
@@ -472,14 +473,14 @@ namespace Ixlelin.Framework.Catelog
 		public string UID_CODE { get; set; } = "";
 		public string BTN_CLASS_CODE { get; set; } = "";
 		public string DATA_STATUS_CODE { get; set; } = "";
-		public string VIEW_STAGEU_CODE { get; set; } = "";
+		public string VIEW_STAGEU_CODE { get; set; }
 		public WebBTNS BTNS { get; private set; }
 
 		public void Process()
 		{
 			this.BTNS = new WebBTNS();
-			this.BTNS.AddRange(this.Trans.Select("SELECT * FROM ZZBTNS WHERE instr(';' || @p0 || ';', ';' || BTNS_CODE || ';') > 0 AND @p1 IN ('', BTN_CLASS_CODE) AND DATA_STATUS_CODE IN ('', @p2) ORDER BY ORDINAL",
-				this.BTNS_CODE, this.BTN_CLASS_CODE, this.DATA_STATUS_CODE));
+			this.BTNS.AddRange(this.Trans.Select("SELECT * FROM ZZBTNS WHERE instr(';' || @p0 || ';', ';' || BTNS_CODE || ';') > 0 AND @p1 IN ('', BTN_CLASS_CODE) AND DATA_STATUS_CODE IN ('', @p2)"
+				+ " AND (@p3 IS NULL OR VIEW_STAGEU_CODE IN ('', @p3)) ORDER BY ORDINAL", this.BTNS_CODE, this.BTN_CLASS_CODE, this.DATA_STATUS_CODE, this.VIEW_STAGEU_CODE));
 		}
 	}
 

@@ -99,13 +99,29 @@ namespace UID02216A.Tests
 		[Fact]
 		public void UserDefinedAction_KeepsTheEntityAndMovesStatus()
 		{
-			Reset(OpenTests.ROWS);
-			string cHtml = Get("ZZLiveBlock=DEMO").Replace("ZZEventArgs=SAVE&amp;ZZEventStatus=VIEW", "ZZEventArgs=USERDEF%3aPRINT%3aX&amp;ZZEventStatus=UPDATE");
-			cHtml = Click(cHtml, "SAVE");
+			Reset(OpenTests.ROWS + "INSERT INTO ZZBTNS (BTNS_CODE, BTN_CODE, BTN_CLASS_CODE, ORDINAL, CAPTION, EVENT_ARGS, EVENT_STATUS) VALUES"
+				+ " ('UID02216A_FUNS', 'PRINT', 'FUNS', 20, 'Print', 'USERDEF:PRINT:X', 'UPDATE');");
+			string cHtml = Click(Get("ZZLiveBlock=DEMO"), "PRINT");
 			Assert.Equal("", Messages(cHtml));
 			Assert.Equal("UPDATE", Value(cHtml, "ZZVIEW_STATUS_CODE"));
 			Assert.Equal("A01", Value(cHtml, CODE));
 			Assert.Equal("Head office", Value(cHtml, NAME));
+		}
+
+		[Fact]
+		public void PrintButtons_ShownInEveryStageOrOnlyInTheirOwn()
+		{
+			Reset(OpenTests.ROWS + "INSERT INTO ZZBTNS (BTNS_CODE, BTN_CODE, BTN_CLASS_CODE, ORDINAL, CAPTION, EVENT_ARGS, EVENT_STATUS, EVENT_STAGE, VIEW_STAGEU_CODE) VALUES"
+				+ " ('UID02216A_FUNS', 'CHECK', 'FUNS', 20, 'Check', 'USERDEF:CHECK:X', 'VIEW', 'CHECKED', ''),"
+				+ " ('UID02216A', 'PALL', 'PRINT', 30, 'Print', 'USERDEF:PRINT:ALL', 'VIEW', '', ''),"
+				+ " ('UID02216A', 'PCHK', 'PRINT', 31, 'Print checked', 'USERDEF:PRINT:CHK', 'VIEW', '', 'CHECKED');");
+			string cHtml = Get("ZZLiveBlock=DEMO");
+			Assert.Contains("id=\"PALL\"", cHtml);
+			Assert.DoesNotContain("id=\"PCHK\"", cHtml);
+			cHtml = Click(cHtml, "CHECK");
+			Assert.Equal("CHECKED", Value(cHtml, "ZZVIEW_STAGEU_CODE"));
+			Assert.Contains("id=\"PALL\"", cHtml);
+			Assert.Contains("id=\"PCHK\"", cHtml);
 		}
 
 		[Fact]
