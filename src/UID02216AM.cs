@@ -150,7 +150,7 @@ namespace Ixlelin.UserPanel
 
             QueryRows objQueryRows = new QueryRows(Trans);
             objQueryRows.CommandText = objZZQLite.SQLStatement;
-            objQueryRows.Top = 10;
+            objQueryRows.Top = objEventArgs.Top + 1;
             objQueryRows.Open();
 
             Wxf objWxf = new Wxf();
@@ -281,10 +281,10 @@ namespace Ixlelin.UserPanel
                     ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_DATA...[" + objEventArgs.Data["LOOKUP_DATA"]);
                     string zLOOKUP_COLUMN_NAME = objEventArgs.Data["LOOKUP_COLUMN_NAME"];
                     string zLOOKUP_DATA = objEventArgs.Data["LOOKUP_DATA"];
-                    // The appended ";" always leaves a trailing entry after Split. For example,
-                    // "A;B" becomes three entries, the last one empty.
+                    // Empty entries, such as the one after the appended ";" or before a leading
+                    // one, are dropped by Split. For example, ";A;B;" becomes "A" and "B".
                     zLOOKUP_COLUMN_NAME += ";";
-                    string[] arrLOOKUP_COLUMN_NAME = zLOOKUP_COLUMN_NAME.Split(';');
+                    string[] arrLOOKUP_COLUMN_NAME = zLOOKUP_COLUMN_NAME.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                     for (int i = 0; i < arrLOOKUP_COLUMN_NAME.Length; i++)
                     {
                         string columnName = arrLOOKUP_COLUMN_NAME[i];

@@ -153,7 +153,7 @@ namespace UID02216A.Tests
 		[Fact]
 		public void Search_RowsOfTheQueryWithTheirKeyTokens()
 		{
-			Reset(OpenTests.ROWS);
+			Reset(OpenTests.ROWS + "INSERT INTO ZNRTCDTM (ACCESS_RT_CODE) WITH RECURSIVE N(I) AS (SELECT 4 UNION ALL SELECT I + 1 FROM N WHERE I < 15) SELECT 'N' || I FROM N;");
 			UID02216AM objLogic = new UID02216AM();
 			objLogic.Trans = new StreamContext(Db);
 			objLogic.ZZLOGON_ID = "DEMO";
@@ -165,6 +165,10 @@ namespace UID02216A.Tests
 			objArgs.Data["T2"] = "NOT_A_COLUMN";
 			objArgs.Data["V2"] = "x";
 			Wxf objWxf = objLogic.Search(objArgs, new UID02216AE()).Wxf;
+			objArgs = new XEventArgs();
+			objArgs.Top = 11;
+			// A page of 11 rows and the one row after it.
+			Assert.Equal(12, objLogic.Search(objArgs, new UID02216AE()).Wxf.Rows.Count);
 			objLogic.Trans.Close();
 			Assert.Equal(new[] { "A01", "C03" }, objWxf.Rows.ConvertAll(x => x["ACCESS_RT_CODE"]));
 			Assert.Equal("Depot", objWxf.Rows[1]["ACCESS_RT_NAME01"]);
