@@ -150,7 +150,7 @@ namespace Ixlelin.UserPanel
 
             QueryRows objQueryRows = new QueryRows(Trans);
             objQueryRows.CommandText = objZZQLite.SQLStatement;
-            objQueryRows.Top = objEventArgs.Top + 1;
+            objQueryRows.Top = objSQLStatement.Restrict;
             objQueryRows.Open();
 
             Wxf objWxf = new Wxf();
