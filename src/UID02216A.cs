@@ -87,25 +87,17 @@ namespace Ixlelin.UserPanel
 				this.oWebWxfPanel.VIEW_STATUS = _UID02216AV.ZZPanels.getVContexts("UID02216A", "view_status");
 				entity.ACCESS_RT_CODE = _UID02216AV.ZZPanels["UID02216A", "XACCESS_RT_CODE"];
 			}
-			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE1 ", new object[0]);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE1 ");
 			// Called for every defined code, including ones with no branch above. Those use the
 			// entity as the view currently holds it.
 			UID02216AE result = this._UID02216AM.Retrieves(this._XEventArgs, entity);
-			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + result.DATA_STATUS_CODE, new object[0]);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + result.DATA_STATUS_CODE);
 			foreach (LogisticException current in result.Exceptions)
 			{
-				string fileName = ZFILE_NAME;
-				string[] parts = new string[6];
-				parts[0] = "...123456...Exceptions ";
-				parts[1] = current.Name;
-				parts[2] = " - ";
-				parts[3] = current.Logistic;
-				parts[4] = " - ";
-				parts[5] = current.Refx;
-				ZZTrace.Debug(fileName, string.Concat(parts), new object[0]);
+				ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + current.Name + " - " + current.Logistic + " - " + current.Refx);
 			}
-			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + result.Exceptions.Count, new object[0]);
-			ZZTrace.Debug(ZFILE_NAME, result.ACCESS_RT_CODE, new object[0]);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + result.Exceptions.Count);
+			ZZTrace.Debug(ZFILE_NAME, result.ACCESS_RT_CODE);
 			// The view's entity and status change only when the result is "Verified". Exceptions
 			// are copied to the view in every case.
 			if (cDefined_Code == "LOOKUP")
@@ -143,20 +135,12 @@ namespace Ixlelin.UserPanel
 		public override void OnUpdate()
 		{
 			UID02216AE result = this._UID02216AM.Update(this._UID02216AV.Entity);
-			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + result.DATA_STATUS_CODE, new object[0]);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + result.DATA_STATUS_CODE);
 			foreach (LogisticException current in result.Exceptions)
 			{
-				string fileName = ZFILE_NAME;
-				string[] parts = new string[6];
-				parts[0] = "...123456...Exceptions ";
-				parts[1] = current.Name;
-				parts[2] = " - ";
-				parts[3] = current.Logistic;
-				parts[4] = " - ";
-				parts[5] = current.Refx;
-				ZZTrace.Debug(fileName, string.Concat(parts), new object[0]);
+				ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + current.Name + " - " + current.Logistic + " - " + current.Refx);
 			}
-			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + result.Exceptions.Count, new object[0]);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + result.Exceptions.Count);
 			if (result.Exceptions.Count == 0)
 			{
 				base.Trans.Commit();
@@ -169,20 +153,12 @@ namespace Ixlelin.UserPanel
 		public override void OnAddNew()
 		{
 			UID02216AE result = this._UID02216AM.AddNew(this._UID02216AV.Entity);
-			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + result.DATA_STATUS_CODE, new object[0]);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + result.DATA_STATUS_CODE);
 			foreach (LogisticException current in result.Exceptions)
 			{
-				string fileName = ZFILE_NAME;
-				string[] parts = new string[6];
-				parts[0] = "...123456...Exceptions ";
-				parts[1] = current.Name;
-				parts[2] = " - ";
-				parts[3] = current.Logistic;
-				parts[4] = " - ";
-				parts[5] = current.Refx;
-				ZZTrace.Debug(fileName, string.Concat(parts), new object[0]);
+				ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + current.Name + " - " + current.Logistic + " - " + current.Refx);
 			}
-			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + result.Exceptions.Count, new object[0]);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + result.Exceptions.Count);
 			if (result.Exceptions.Count == 0)
 			{
 				base.Trans.Commit();
@@ -221,7 +197,7 @@ namespace Ixlelin.UserPanel
 				this._UID02216AV.Entity = result;
 				this._UID02216AV.ZZVIEW_STATUS_CODE = this._UID02216AV.ZZEventStatus;
 				this._UID02216AV.ZZVIEW_STAGEU_CODE = this._UID02216AV.ZZEventStage;
-				ZZTrace.Debug(ZFILE_NAME, cAction_Code + "," + cDefined_Code, new object[0]);
+				ZZTrace.Debug(ZFILE_NAME, cAction_Code + "," + cDefined_Code);
 			}
 			this._UID02216AV.Exceptions = result.Exceptions;
 		}
@@ -245,7 +221,7 @@ namespace Ixlelin.UserPanel
 				// Only LogisticException is added to the view's exceptions, so the user sees it.
 				// Other exceptions are only traced.
 				this._UID02216AV.Exceptions.Add(logisticException);
-				ZZTrace.Error(ZFILE_NAME, logisticException, new object[0]);
+				ZZTrace.Error(ZFILE_NAME, logisticException);
 				// A failing rollback is traced and swallowed so the finally block still closes the
 				// transaction and the first error is kept.
 				try
@@ -254,12 +230,12 @@ namespace Ixlelin.UserPanel
 				}
 				catch (Exception rollbackException)
 				{
-					ZZTrace.Error(ZFILE_NAME, rollbackException, new object[0]);
+					ZZTrace.Error(ZFILE_NAME, rollbackException);
 				}
 			}
 			catch (Exception exception)
 			{
-				ZZTrace.Error(ZFILE_NAME, exception, new object[0]);
+				ZZTrace.Error(ZFILE_NAME, exception);
 				try
 				{
 					base.Trans.RollBack();
@@ -279,7 +255,6 @@ namespace Ixlelin.UserPanel
 		public override void OnInit(HttpContext objHttpContext)
 		{
 			this._UID02216AV.OnInit(objHttpContext);
-			base.DbName = this._UID02216AV.DbName;
 			base.DbName = this._UID02216AV.DbName;
 			// Copies the view's database name, event arguments and status into the base action
 			// before Process runs. Process opens the transaction with DbName.
