@@ -139,7 +139,7 @@ namespace Ixlelin.UserPanel
         
         private Ixlelin.Framework.UI.WebCaption objZNRTCDTM_XUID_CODE = new Ixlelin.Framework.UI.WebCaption();
         
-		private List<AComponent> _ZZCDFElect = new List<AComponent>();
+		private List<AComponent> _ZZCDFComponents = new List<AComponent>();
 		#endregion
 		
 		/// <summary>
@@ -359,8 +359,8 @@ namespace Ixlelin.UserPanel
 				component.NEW_LINE = true;
 				component.NEW_CELL = true;
 				component.LINE_REVEAL = false;
-				// Each user-defined control is kept in _ZZCDFElect as well as added to the form.
-				this._ZZCDFElect.Add(component);
+				// Each user-defined control is kept in _ZZCDFComponents as well as added to the form.
+				this._ZZCDFComponents.Add(component);
 				oXForm.AddObject(component);
 			}
 			#endregion
@@ -566,11 +566,11 @@ namespace Ixlelin.UserPanel
 				// empty search text leaves the grid unfiltered.
 				if ((_WebOption.Text != "") && (_WebLookup.Text != ""))
 				{
-					string s = "";
+					string lookupColumns = "";
 					// This list of both searchable columns is used only when the bare any-column
 					// option is chosen.
-					s += ";ZNRTCDTM.ACCESS_RT_CODE";
-					s += ";ZNRTCDTM.ACCESS_RT_NAME01";
+					lookupColumns += ";ZNRTCDTM.ACCESS_RT_CODE";
+					lookupColumns += ";ZNRTCDTM.ACCESS_RT_NAME01";
 
 					Dot.StreamObject.ZZTrace.Error(ZFILE_NAME, "lookup_xxxxxx" + _WebOption.Text);
 					// An option containing a semicolon is treated as a ready-made column list and
@@ -585,7 +585,7 @@ namespace Ixlelin.UserPanel
 						// The bare any-column option expands to code and name. Any other single
 						// option filters that one column only.
 						if(_WebOption.Text == "ZZLOOKUP_ANY_COLUMN")
-						_WebCellsPanel.AddXWhereClause("ZZLOOKUP_ANY_COLUMN", s,_WebLookup.Text);
+						_WebCellsPanel.AddXWhereClause("ZZLOOKUP_ANY_COLUMN", lookupColumns,_WebLookup.Text);
 						else
 						_WebCellsPanel.AddXWhereClause("", _WebOption.Text, _WebLookup.Text);
 					}
